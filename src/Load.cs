@@ -61,9 +61,9 @@ public class MyController : MonoBehaviour
         {
             if (a != i)
             {
-                if (a < Objects.PlayerVid.Length)
+                if (a > 0)
                 {
-                    Objects.PlayerVid[a].SetActive(false);
+                    Objects.PlayerVid[a - 1].SetActive(false);
                 }
             }
             else

@@ -28,6 +28,7 @@ public class LevelTests
     [InlineData(1, "press 150 150|drag 230 150|wait 1>facing (0.64, 0.00, 0.77) walk True jump False speed 0.5|release|wait 1>walk False jump False speed 1")]
     [InlineData(1, "Jump 300>jump True|wait 1>velocity (0.00, 5.80, 0.00)|Jump 300>velocity (0.10, 5.61, 0.17)>jump False")]
     [InlineData(1, "press 200 150|drag 240 150>camera (0.00, 0.00, 1.00)|release|press 300 150|drag 340 150>camera (0.17, 0.00, 0.98)|Jump high>can't read")]
+    [InlineData(0, "DrugIgrok 1> skins 1 |DrugIgrok 0> skins 0 ")]
     [InlineData(0, "press 150 150|drag 150 230|wait 1>velocity (0.00, 0.00, 0.15)|drag 50 50>knob (100.00, 100.00, 0.00)|release>knob (150.00, 150.00, 0.00)|wait 1>velocity (-0.14, 0.00, 0.12)")]
     [InlineData(0, "press 150 150|drag 150 230|OnStop>controls False pause True>time 0 |wait 3>velocity (0.00, 0.00, 0.15)|OnStop>controls True pause False>time 1 |wait 1>velocity (0.00, 0.00, 0.29)")]
     [InlineData(0, "MuzonVL> music False |MuzonVL> music True ")]
