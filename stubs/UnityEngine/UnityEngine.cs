@@ -225,7 +225,6 @@ public class Collision
 public class Rigidbody : Component
 {
     public Vector3 velocity;
-    public float mass = 1;
     public bool useGravity = true;
     internal Vector3 force;
     internal List<Collider> touching = new();
@@ -259,7 +258,7 @@ public static class Physics
             Transform t = rb.transform;
             var self = rb.GetComponent<Collider>();
             float y = t.position.y;
-            rb.velocity += (rb.force / rb.mass + new Vector3(0, rb.useGravity ? -9.81f : 0, 0)) * 0.02f;
+            rb.velocity += (rb.force + new Vector3(0, rb.useGravity ? -9.81f : 0, 0)) * 0.02f;
             rb.force = Vector3.zero;
             t.position += rb.velocity * 0.02f;
             List<Collider> touched = rb.touching;
