@@ -128,7 +128,7 @@ void Start () {
                 Vector3 pos = Input.mousePosition - StartCameraPos;
                 // Only horizontal drag counts; dragging 40 px right turns the camera 40 / 4 = 10
                 // degrees.
-                pos.y =(float) StartCameraPos.x - Input.mousePosition.x;
+                pos.y = StartCameraPos.x - Input.mousePosition.x;
               
                 Cam.transform.Rotate(0, -pos.y/4, 0);
                

@@ -128,7 +128,7 @@ public class MyController : MonoBehaviour
     }
     public void ZP()
     {
-        Objects.Camera.GetComponent<Camera>().fieldOfView = Objects.ZPO.GetComponent<UnityEngine.UI.Slider>().value;
+        Objects.Camera.GetComponent<Camera>().fieldOfView = Objects.ZPO.value;
     }
     void Start ()
     {
@@ -210,8 +210,7 @@ public class MyController : MonoBehaviour
                 NXNQ = Quaternion.Slerp(NXNQ, C, 3 * Time.deltaTime);
                 NYNQ = Quaternion.Slerp(NYNQ, C1, 3 * Time.deltaTime);
 
-                Quaternion CC = NXNQ * NYNQ;
-                Objects.CamPivot.transform.localRotation = CC;
+                Objects.CamPivot.transform.localRotation = NXNQ * NYNQ;
             }
         }
 
