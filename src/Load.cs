@@ -42,11 +42,11 @@ public class MyController : MonoBehaviour
 {
     Rigidbody Rb;
     Vector3 move;
-    Vector3 moveS;
-    Vector3 moveS2;
+    Vector3 moveTarget;
+    Vector3 moveSmooth;
     Vector2 newposjos;
-    Quaternion NYNQ;
-    Quaternion NXNQ;
+    Quaternion SmoothRotY;
+    Quaternion SmoothRotX;
     Vector3 StartMB;
     public Valuei Val;
     public Objects Objects;
@@ -175,11 +175,11 @@ public class MyController : MonoBehaviour
         Ray Rai = new Ray(transform.position, -Vector3.up);
         if(!Physics.Raycast(Rai, Val.MinRasToGrond))
         {
-            moveS.y = Rb.velocity.y - 2;
+            moveTarget.y = Rb.velocity.y - 2;
         }
         if (Physics.Raycast(Rai, Val.MinRasToGrond))
         {
-            moveS.y = (transform.forward.y * move.z) / Val.SpedPlayer;
+            moveTarget.y = (transform.forward.y * move.z) / Val.SpedPlayer;
         }
     }
 	void Update ()
@@ -204,29 +204,29 @@ public class MyController : MonoBehaviour
 
                 Val.RotY = Mathf.Clamp(Val.RotY, Val.MinY, Val.MaxY);
 
-                Quaternion C = Quaternion.AngleAxis(Val.RotX, Vector2.up);
-                Quaternion C1 = Quaternion.AngleAxis(Val.RotY, Vector2.left);
+                Quaternion TargetRotX = Quaternion.AngleAxis(Val.RotX, Vector2.up);
+                Quaternion TargetRotY = Quaternion.AngleAxis(Val.RotY, Vector2.left);
 
-                NXNQ = Quaternion.Slerp(NXNQ, C, 3 * Time.deltaTime);
-                NYNQ = Quaternion.Slerp(NYNQ, C1, 3 * Time.deltaTime);
+                SmoothRotX = Quaternion.Slerp(SmoothRotX, TargetRotX, 3 * Time.deltaTime);
+                SmoothRotY = Quaternion.Slerp(SmoothRotY, TargetRotY, 3 * Time.deltaTime);
 
-                Objects.CamPivot.transform.localRotation = NXNQ * NYNQ;
+                Objects.CamPivot.transform.localRotation = SmoothRotX * SmoothRotY;
             }
         }
 
     }
 	/// <summary>
-	/// moveS is rebuilt here before Groond, because Groond overwrites its y. With move.x = 50 and
+	/// moveTarget is rebuilt here before Groond, because Groond overwrites its y. With move.x = 50 and
 	/// SpedPlayer 20, the sideways speed is 2.5 units per second, before smoothing.
 	/// </summary>
 	void FixedUpdate ()
     {
-        moveS = transform.right * move.x / Val.SpedPlayer + transform.forward * move.z / Val.SpedPlayer;
+        moveTarget = transform.right * move.x / Val.SpedPlayer + transform.forward * move.z / Val.SpedPlayer;
         Groond();
         Objects.CamPivot.transform.position = Vector3.Lerp(Objects.CamPivot.transform.position, transform.position, Val.TimeOfForce * Time.deltaTime);
 
-        moveS2 = Vector3.Lerp(moveS2, moveS, Val.TimeOfForce * Time.deltaTime);
-        Rb.velocity = moveS2;
+        moveSmooth = Vector3.Lerp(moveSmooth, moveTarget, Val.TimeOfForce * Time.deltaTime);
+        Rb.velocity = moveSmooth;
         transform.localRotation = Quaternion.Slerp(transform.localRotation, Quaternion.LookRotation(Objects.CamPivot.transform.forward), Val.RotateMove * Time.deltaTime);
     }
 }
